@@ -30,8 +30,8 @@ namespace Agilent.B1500.MdmFileConversion.XtrReader
             }
 
             var test = XElement.Load(reader.ReadSubtree());
-            log.AppendText("Reading test '" + (string)test.Attribute("Name") + "' ...");
             Mdm = new MdmData { Name = GetAttribute(test, "Name") };
+            log.AppendText("Reading test '" + Mdm.Name + "' ...");
             int count = -1;
 
             foreach (var data in test.Elements("Data"))
