@@ -62,10 +62,10 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                 {
                     foreach (var e in z)
                     {
-                        var filePath = System.IO.Path.GetTempFileName();
+                        var filePath = Path.GetTempFileName();
                         try
                         {
-                            using (var file = new System.IO.FileStream(filePath, System.IO.FileMode.Open, FileAccess.ReadWrite))
+                            using (var file = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite))
                             {
                                 e.Extract(file);
                             }
@@ -73,7 +73,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                         }
                         finally
                         {
-                            System.IO.File.Delete(filePath);
+                            File.Delete(filePath);
                         }
                     }
                 }
@@ -147,7 +147,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                 }
             }
 
-            if (System.IO.File.Exists(fileName + mdmExtName))
+            if (File.Exists(fileName + mdmExtName))
             {
                 int reTryCount = 1;
 
@@ -155,7 +155,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                 {
                     string testFileName = fileName + "(" + reTryCount.ToString() + ").mdm";
 
-                    if (System.IO.File.Exists(testFileName) == false)
+                    if (File.Exists(testFileName) == false)
                     {
                         return testFileName;
                     }
