@@ -153,7 +153,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
 
                 while (true)
                 {
-                    string testFileName = fileName + "(" + reTryCount.ToString() + ").mdm";
+                    string testFileName = fileName + "(" + reTryCount.ToString() + ")" + mdmExtName;
 
                     if (File.Exists(testFileName) == false)
                     {
