@@ -106,12 +106,10 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                         }
 
                         string mdmName = MakeMdmFileName(outputFile, xtrFileName, xtrReader.Mdm.Name);
-                        MdmWriter writer;
 
                         log.AppendText(string.Format("Writing '{0}' ...", Path.GetFileName(mdmName)));
 
-                        writer = new MdmWriter(xtrReader.Mdm);
-                        writer.Write(mdmName);
+                        new MdmWriter(xtrReader.Mdm).Write(mdmName);
 
                         log.AppendText("Completed successfully.");
                     }
