@@ -118,10 +118,6 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
                         log.AppendWarningText(ex.GetMessage());
                         log.AppendText("Failed.", Color.Red);
                     }
-                    catch (Exception)
-                    {
-                        throw;
-                    }
                 }
             }
         }
