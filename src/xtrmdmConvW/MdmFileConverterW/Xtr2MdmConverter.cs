@@ -90,7 +90,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
 
         private void ConvertXtr(string outputFile, string xtrFileName, string inputFileName)
         {
-            using (XtrReader.XtrReader xtr = xtrReader = new XtrReader.XtrReader(inputFileName, log, this.option))
+            using (xtrReader = new XtrReader.XtrReader(inputFileName, log, this.option))
             {
                 while (true)
                 {
