@@ -165,9 +165,7 @@ namespace Agilent.B1500.MdmFileConversion.MdmFileConverter
 
         private string ReplaceInvalidFileNameChars(string fileName, char replaceChar)
         {
-            char[] badChar = Path.GetInvalidFileNameChars();
-
-            foreach (char c in badChar)
+            foreach (char c in Path.GetInvalidFileNameChars())
             {
                 fileName = fileName.Replace(c, replaceChar);
             }
